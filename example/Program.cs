@@ -20,6 +20,7 @@ public static class Program
 	public static void Start()
 	{
 		Engine.levels = new Action[] { Menu, Game };
+		Engine.frame = 0;
 		Engine.quit = false;
 		Engine.Load(0);
 	}
@@ -122,7 +123,7 @@ public static class Program
 		control.interactGuiObject = Thing("InteractGui", 0, 1.2f, 0.6f);
 		control.interactGuiObject.AddComponent<Renderer>();
 		Add<InteractGui>(control.interactGuiObject);
-		Thing("door", 0, 1, 4, "door01");
+		Thing("door", -1.5f, 1, 4, "door01");
 		Thing("comingSoon", 3, 1, 3, "comingSoon");
 	}
 
