@@ -629,22 +629,15 @@ namespace UnityEngine
 		}
 	}
 
-	public class ParticleSystem : Component
+	public class ParticleSystem : Behaviour
 	{
-		bool emission = true;
-
 		public bool enableEmission
 		{
-			get => this.emission;
-			set
-			{
-				if (value != this.emission)
-				{
-					this.Say("emission " + (value ? "on" : "off"));
-				}
-				this.emission = value;
-			}
+			get => this.enabled;
+			set => this.enabled = value;
 		}
+
+		protected override void Changed(bool on) => this.Say("emission " + (on ? "on" : "off"));
 	}
 
 	public class Rigidbody : Component
