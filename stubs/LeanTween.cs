@@ -65,8 +65,8 @@ public class LeanTween : MonoBehaviour
 	/// <summary>Turns to the given Euler angles.</summary>
 	public static LTDescr rotate(GameObject o, Vector3 to, float time) => Add(o, time, () =>
 	{
-		var from = o.transform.localRotation;
-		return t => o.transform.localRotation = Quaternion.Lerp(from, Quaternion.Euler(to), t);
+		Quaternion from = o.transform.localRotation, end = Quaternion.Euler(to);
+		return t => o.transform.localRotation = Quaternion.Lerp(from, end, t);
 	});
 
 	public static LTDescr rotateAround(GameObject o, Vector3 axis, float degrees, float time) => Add(o, time, () =>
