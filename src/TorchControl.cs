@@ -50,9 +50,11 @@ public class TorchControl : MonoBehaviour
 		}
 		if (this.torch.enabled && this.batteryLife > 0)
 		{
-			// A new drain coroutine starts every frame the torch is lit, so the real drain rate is
-			// the running coroutine count times batteryDrain.
-			this.StartCoroutine_Auto(this.DrainBattery());
+			// One drain coroutine at a time; it keeps running while the torch stays lit.
+			if (!this.draining)
+			{
+				this.StartCoroutine_Auto(this.DrainBattery());
+			}
 			if (this.batteryLife < 20)
 			{
 				this.flicker.enabled = true;
@@ -65,13 +67,18 @@ public class TorchControl : MonoBehaviour
 		}
 		if (!this.torch.enabled)
 		{
-			// Recharge coroutines stack in the same way while the torch is off; all of them stop
-			// as soon as it turns on.
-			this.StartCoroutine_Auto(this.Recharge());
+			// Likewise one recharge coroutine, which stops as soon as the torch turns on.
+			if (!this.recharging)
+			{
+				this.StartCoroutine_Auto(this.Recharge());
+			}
 		}
 		if (this.torchDead)
 		{
-			this.StartCoroutine_Auto(this.Malfunction());
+			if (!this.malfunctioning)
+			{
+				this.StartCoroutine_Auto(this.Malfunction());
+			}
 		}
 		else
 		{
@@ -91,6 +98,7 @@ public class TorchControl : MonoBehaviour
 
 	public virtual IEnumerator DrainBattery()
 	{
+		this.draining = true;
 		while (this.torch.enabled && this.batteryLife > 0)
 		{
 			this.batteryLife -= this.batteryDrain * Time.deltaTime;
@@ -99,27 +107,32 @@ public class TorchControl : MonoBehaviour
 		// Runs when the battery reaches 0 and also right after the player switches off, which is
 		// harmless since it is already off.
 		this.torch.enabled = false;
+		this.draining = false;
 	}
 
 	public virtual IEnumerator Recharge()
 	{
+		this.recharging = true;
 		while (!this.torch.enabled && this.batteryLife < 100)
 		{
 			this.batteryLife += this.batteryCharge * Time.deltaTime;
 			yield return null;
 		}
+		this.recharging = false;
 	}
 
 	public virtual IEnumerator Malfunction()
 	{
 		// Cosine with a 0.25 s period mapped into 0..1; it is sampled once, and after 0.5 s the
 		// torch is forced off.
+		this.malfunctioning = true;
 		float phi = Time.time / 0.25f * 2 * 3.1415927f;
 		float amplitude = Mathf.Cos(phi) * 0.5f + 0.5f;
 		this.torch.intensity = amplitude;
 		yield return new WaitForSeconds(0.5f);
 		this.torch.enabled = false;
 		this.torchDead = false;
+		this.malfunctioning = false;
 	}
 
 	public virtual void Main()
@@ -147,6 +160,12 @@ public class TorchControl : MonoBehaviour
 	private float batteryDrain;
 
 	private float batteryCharge;
+
+	private bool draining;
+
+	private bool recharging;
+
+	private bool malfunctioning;
 
 	public bool torchDead;
 

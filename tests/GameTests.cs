@@ -121,10 +121,11 @@ public class GameTests
 		Play("trigger", "wait 2");
 		var drained = Gui.batteryLife;
 		Assert.True(Get("torch").light.enabled);
-		Assert.True(drained < 100);
-		Play("trigger", "wait 1");
+		// 0.025 a second while on, 0.15 while off: one coroutine each, however long the torch stays.
+		Assert.InRange(drained, 99.9f, 99.99f);
+		Play("trigger", "wait 0.2");
 		Assert.False(Get("torch").light.enabled);
-		Assert.True(Gui.batteryLife > drained);
+		Assert.InRange(Gui.batteryLife - drained, 0.02f, 0.04f);
 	}
 
 	[Fact]
@@ -273,10 +274,10 @@ public class GameTests
 	public void TorchFlickersBelow20AndGoesOffWhenTheBatteryRunsOut()
 	{
 		Game();
-		Play("trigger", "wait 10.8");
+		Play("trigger", "wait 3250");
 		Assert.True(Gui.batteryLife < 20);
 		Assert.InRange(Get("torch").light.intensity, 0.25f, 0.5f);
-		Play("wait 1.5");
+		Play("wait 800");
 		Assert.False(Get("torch").light.enabled);
 	}
 }
