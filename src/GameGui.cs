@@ -16,9 +16,9 @@ public class GameGui : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.gui_02 = GameObject.Find("GameGui");
+		this.guiObject = GameObject.Find("GameGui");
 		// Starts fully transparent, so the first card fades in from nothing.
-		LeanTween.alpha(this.gui_02, 0f, 0.01f);
+		LeanTween.alpha(this.guiObject, 0f, 0.01f);
 	}
 
 	public virtual void OnGUI()
@@ -28,37 +28,37 @@ public class GameGui : MonoBehaviour
 			this.renderer.material.mainTexture = this.intro01;
 			// Fade in over 3 s, then fade out over 3 s starting at 9 s, so the card is fully
 			// visible from 3 s to 9 s.
-			LeanTween.alpha(this.gui_02, 1f, 3f);
-			LeanTween.alpha(this.gui_02, 0f, 3f).setDelay(9);
+			LeanTween.alpha(this.guiObject, 1f, 3f);
+			LeanTween.alpha(this.guiObject, 0f, 3f).setDelay(9);
 			this.fade01 = true;
 		}
 		if (this.title02 && !this.fade02)
 		{
 			this.renderer.material.mainTexture = this.intro02;
-			LeanTween.alpha(this.gui_02, 1f, 3f);
-			LeanTween.alpha(this.gui_02, 0f, 3f).setDelay(9);
+			LeanTween.alpha(this.guiObject, 1f, 3f);
+			LeanTween.alpha(this.guiObject, 0f, 3f).setDelay(9);
 			this.fade02 = true;
 		}
 		if (this.title03 && !this.fade03)
 		{
 			this.renderer.material.mainTexture = this.intro03;
-			LeanTween.alpha(this.gui_02, 1f, 3f);
-			LeanTween.alpha(this.gui_02, 0f, 3f).setDelay(9);
+			LeanTween.alpha(this.guiObject, 1f, 3f);
+			LeanTween.alpha(this.guiObject, 0f, 3f).setDelay(9);
 			this.fade03 = true;
 		}
 		if (this.title04 && !this.fade04)
 		{
 			this.renderer.material.mainTexture = this.intro04;
-			LeanTween.alpha(this.gui_02, 1f, 1f);
+			LeanTween.alpha(this.guiObject, 1f, 1f);
 			// This card is shorter: in over 1 s, out over 0.5 s from 3.5 s.
-			LeanTween.alpha(this.gui_02, 0f, 0.5f).setDelay(3.5f);
+			LeanTween.alpha(this.guiObject, 0f, 0.5f).setDelay(3.5f);
 			this.fade04 = true;
 		}
 		if (this.title05 && !this.fade05)
 		{
 			this.renderer.material.mainTexture = this.theEnd;
-			LeanTween.alpha(this.gui_02, 1f, 3f);
-			LeanTween.alpha(this.gui_02, 0f, 3f).setDelay(6);
+			LeanTween.alpha(this.guiObject, 1f, 3f);
+			LeanTween.alpha(this.guiObject, 0f, 3f).setDelay(6);
 			// EndTitles waits 12 s, which is exactly when this card's fade-out (6 s delay + 3 s)
 			// has finished, with 3 s to spare.
 			this.StartCoroutine_Auto(this.EndTitles());
@@ -78,8 +78,8 @@ public class GameGui : MonoBehaviour
 	{
 		yield return new WaitForSeconds(12);
 		this.renderer.material.mainTexture = this.credits;
-		LeanTween.alpha(this.gui_02, 1f, 3f);
-		LeanTween.alpha(this.gui_02, 0f, 3f).setDelay(6);
+		LeanTween.alpha(this.guiObject, 1f, 3f);
+		LeanTween.alpha(this.guiObject, 0f, 3f).setDelay(6);
 	}
 
 	public virtual void Main()
@@ -98,7 +98,7 @@ public class GameGui : MonoBehaviour
 
 	public Texture2D credits;
 
-	private GameObject gui_02;
+	private GameObject guiObject;
 
 	private bool fade01;
 

@@ -15,7 +15,7 @@ public class InteractGui : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.gui_02 = GameObject.Find("InteractGui");
+		this.guiObject = GameObject.Find("InteractGui");
 		this.renderer.material.mainTexture = this.introGui;
 	}
 
@@ -25,12 +25,12 @@ public class InteractGui : MonoBehaviour
 		// times per frame.
 		if (!this.intro)
 		{
-			LeanTween.alpha(this.gui_02, 0f, 0.2f);
+			LeanTween.alpha(this.guiObject, 0f, 0.2f);
 		}
 		if (this.actionSprite)
 		{
 			this.renderer.material.mainTexture = this.contextualGui;
-			LeanTween.alpha(this.gui_02, 1f, 0.3f);
+			LeanTween.alpha(this.guiObject, 1f, 0.3f);
 			// Clearing the flag keeps the texture swap and fade-in from restarting on every GUI
 			// pass.
 			this.actionSprite = false;
@@ -38,12 +38,12 @@ public class InteractGui : MonoBehaviour
 		if (this.comingSoon)
 		{
 			this.renderer.material.mainTexture = this.comingSoonGui;
-			LeanTween.alpha(this.gui_02, 1f, 0.3f);
+			LeanTween.alpha(this.guiObject, 1f, 0.3f);
 			this.comingSoon = false;
 		}
 		if (this.guiOff)
 		{
-			LeanTween.alpha(this.gui_02, 0f, 0.2f);
+			LeanTween.alpha(this.guiObject, 0f, 0.2f);
 			this.guiOff = false;
 		}
 		if (!this.guiEnabled)
@@ -66,7 +66,7 @@ public class InteractGui : MonoBehaviour
 
 	public Texture2D introGui;
 
-	private GameObject gui_02;
+	private GameObject guiObject;
 
 	private bool fade01;
 
