@@ -126,7 +126,7 @@ public class TorchControl : MonoBehaviour
 		this.malfunctioning = true;
 		// Cosine with a 0.25 s period mapped into 0..1; it is sampled once, and after 0.5 s the
 		// torch is forced off.
-		float phi = Time.time / 0.25f * 2 * 3.1415927f;
+		float phi = Time.time / 0.25f * 2 * Mathf.PI;
 		float amplitude = Mathf.Cos(phi) * 0.5f + 0.5f;
 		this.torch.intensity = amplitude;
 		yield return new WaitForSeconds(0.5f);
