@@ -4,7 +4,7 @@ using System;
 /// Rotation modes for MouseLook; only MouseXandY is handled.
 /// </summary>
 [Serializable]
-public enum Axes : int
+public enum Axes
 {
 	MouseXandY = 0,
 	MouseX = 1,

@@ -17,10 +17,9 @@ public class Flicker : MonoBehaviour
 
 	public virtual void Update()
 	{
-		float perlinNoise;
 		// random is set only in Main, so if Main never runs the sample row is 0 and the noise
 		// depends on time alone.
-		perlinNoise = Mathf.PerlinNoise(this.random, Time.time);
+		float perlinNoise = Mathf.PerlinNoise(this.random, Time.time);
 		this.light.intensity = Mathf.Lerp(this.minIntensity, this.maxIntensity, perlinNoise);
 	}
 

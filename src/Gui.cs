@@ -12,7 +12,7 @@ public class Gui : MonoBehaviour
 	{
 	}
 
-	[System.NonSerialized]
+	[NonSerialized]
 	public static float batteryLife = 100f;
 
 	public virtual void OnGUI()
@@ -69,6 +69,6 @@ public class Gui : MonoBehaviour
 
 	public Texture2D t5;
 
-	[System.NonSerialized]
+	[NonSerialized]
 	public static bool guiEnabled;
 }

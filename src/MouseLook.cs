@@ -24,8 +24,8 @@ public class MouseLook : MonoBehaviour
 	{
 		if (this.Axis == Axes.MouseXandY)
 		{
-			this.rotationX = this.rotationX + UnityEngine.Input.GetAxis("Mouse X") * this.sensitivityX;
-			this.rotationY = this.rotationY + UnityEngine.Input.GetAxis("Mouse Y") * this.sensitivityY;
+			this.rotationX = this.rotationX + Input.GetAxis("Mouse X") * this.sensitivityX;
+			this.rotationY = this.rotationY + Input.GetAxis("Mouse Y") * this.sensitivityY;
 			this.Adjust360andClamp();
 			// Yaw is applied first and pitch second in local space, so pitching never rolls the
 			// view.

@@ -40,10 +40,9 @@ public class PlayerCollision : MonoBehaviour
 		// Whole seconds since the scene started; int truncation gives steps of 1 s.
 		this.timeCount = (int)Time.time - this.startTime;
 		this.pos = this.transform.position;
-		Vector3 direction;
 		// Only the direction matters to Raycast; its length is set by rayDistance (30), not by the
 		// ×10 here.
-		direction = this.transform.TransformDirection(Vector3.forward) * 10;
+		Vector3 direction = this.transform.TransformDirection(Vector3.forward) * 10;
 		if (Input.GetKey(KeyCode.Escape))
 		{
 			Application.LoadLevel(0);

@@ -24,8 +24,7 @@ public class PlayerMenuControl : MonoBehaviour
 	{
 		this.timeCount = (int)Time.time - this.startTime;
 		this.pos = this.transform.position;
-		Vector3 direction;
-		direction = this.transform.TransformDirection(Vector3.forward);
+		Vector3 direction = this.transform.TransformDirection(Vector3.forward);
 		if (Input.GetKey(KeyCode.Escape))
 		{
 			Application.Quit();
