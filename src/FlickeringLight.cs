@@ -20,10 +20,6 @@ public class FlickeringLight : MonoBehaviour
 		this.light.intensity = UnityEngine.Random.Range(this.minIntensity, this.maxIntensity);
 	}
 
-	public virtual void Main()
-	{
-	}
-
 	public float minIntensity;
 
 	public float maxIntensity;

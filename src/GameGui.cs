@@ -82,10 +82,6 @@ public class GameGui : MonoBehaviour
 		LeanTween.alpha(this.guiObject, 0f, 3f).setDelay(6);
 	}
 
-	public virtual void Main()
-	{
-	}
-
 	public Texture2D intro01;
 
 	public Texture2D intro02;

@@ -8,10 +8,6 @@ using UnityEngine;
 [Serializable]
 public class Gui : MonoBehaviour
 {
-	public Gui()
-	{
-	}
-
 	[NonSerialized]
 	public static float batteryLife = 100f;
 
@@ -51,10 +47,6 @@ public class Gui : MonoBehaviour
 		{
 			this.renderer.material.mainTexture = this.t0;
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 
 	public Texture2D t0;

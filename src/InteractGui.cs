@@ -56,10 +56,6 @@ public class InteractGui : MonoBehaviour
 		}
 	}
 
-	public virtual void Main()
-	{
-	}
-
 	public Texture2D contextualGui;
 
 	public Texture2D comingSoonGui;

@@ -67,10 +67,6 @@ public class MouseLook : MonoBehaviour
 		}
 	}
 
-	public virtual void Main()
-	{
-	}
-
 	public Axes Axis;
 
 	public float sensitivityX;

@@ -8,10 +8,6 @@ using UnityEngine;
 [Serializable]
 public class MusicBox : MonoBehaviour
 {
-	public MusicBox()
-	{
-	}
-
 	public virtual void Start()
 	{
 		this.playerCollision = (PlayerCollision)this.player.GetComponent(typeof(PlayerCollision));
@@ -40,10 +36,6 @@ public class MusicBox : MonoBehaviour
 		{
 			this.audio.Play();
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 
 	public bool musicBoxActive;

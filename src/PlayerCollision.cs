@@ -305,10 +305,6 @@ public class PlayerCollision : MonoBehaviour
 		this.torchControl.gameOver = true;
 	}
 
-	public virtual void Main()
-	{
-	}
-
 	public MusicBox musicBox;
 
 	public TorchControl torchControl;

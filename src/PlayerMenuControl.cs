@@ -74,10 +74,6 @@ public class PlayerMenuControl : MonoBehaviour
 		}
 	}
 
-	public virtual void Main()
-	{
-	}
-
 	public InteractGui interactGui;
 
 	public GameObject interactGuiObject;

@@ -135,10 +135,6 @@ public class TorchControl : MonoBehaviour
 		this.malfunctioning = false;
 	}
 
-	public virtual void Main()
-	{
-	}
-
 	public GameObject guiObject;
 
 	public GameObject player;
